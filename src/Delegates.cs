@@ -1,0 +1,7 @@
+namespace VALRELIO.Workflow.Process
+{
+    /// <summary>
+    /// Callback taking one node.
+    /// </summary>
+    public delegate void NodeDelegate(Node node);
+}

@@ -1,0 +1,9 @@
+namespace VALRELIO.Workflow.Process.Handlers
+{
+
+    /// <summary>
+    /// Marker handler with no state.
+    /// </summary>
+    public class MultiInstanceHandler : Handler { }
+
+}

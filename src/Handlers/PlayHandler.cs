@@ -1,0 +1,8 @@
+namespace VALRELIO.Workflow.Process.Handlers
+{
+    /// <summary>
+    /// Marker handler with no state.
+    /// </summary>
+    public class PlayHandler : Handler { }
+
+}

@@ -1,0 +1,10 @@
+namespace VALRELIO.Workflow.Process.Handlers
+{
+    /// <summary>
+    /// Marker handler with no state; the type alone tells the handlers apart.
+    /// </summary>
+    public class ProcessCompleteHandler : Handler
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace VALRELIO.Workflow.Process.Handlers
+{
+    /// <summary>
+    /// Marker handler with no state.
+    /// </summary>
+    public class UnitStartHandler : Handler
+    {
+    
+    }
+}

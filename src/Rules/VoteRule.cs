@@ -1,0 +1,33 @@
+using System;
+using VALRELIO.Workflow.Process.Validators;
+using VALRELIO.Workflow.Process.Common;
+using VALRELIO.Workflow.Common.Validators;
+
+namespace VALRELIO.Workflow.Process.Rules
+{
+    /// <summary>
+    /// 投票规则
+    /// </summary>
+    public class VoteRule : Rule
+    {
+        private Vote _vote = new Vote();
+
+        public VoteRule()
+        {
+            // Registers the initial vote so it is tracked from construction; the setter does not
+            // raise a change event.
+            OnProcessObjectFieldChanged(null, _vote, "Vote");
+        }
+
+        #region VoteRule Process Object Properties
+
+        [ProcessObjectValidator]
+        public Vote Vote
+        {
+            get { return _vote; }
+            set { _vote = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Xml.Serialization;
+using VALRELIO.Runtime.Validation.Validators;
+using VALRELIO.Runtime.Validation;
+
+namespace VALRELIO.Workflow.Process.Validators
+{
+    /// <summary>
+    /// 判断当节点源头为end时，确定线的target节点不能为空 否则返回一个错误信息
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
+    public class ProcessEndUnitNotNullValidatorAttribute : ValueValidatorAttribute
+    {
+        #region fields...
+
+        private bool _needGetTarget;
+
+        #endregion
+        #region 构造函数...
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public ProcessEndUnitNotNullValidatorAttribute(bool needGetTarget = false)
+        {
+            // Only the target flag is stored; Negated from the base class is not passed on.
+            _needGetTarget = needGetTarget;
+        }
+
+        #endregion
+
+        #region 实现基类方法...
+
+        /// <summary>
+        /// 创建验证器
+        /// </summary>
+        /// <returns></returns>
+        protected override Validator DoCreateValidator(Type targetType)
+        {
+            // Each call builds a new validator from the stored flag.
+            ProcessEndUnitNotNullValidator validator = new ProcessEndUnitNotNullValidator(_needGetTarget);
+            return validator;
+        }
+
+        #endregion
+    }
+}
