@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VALRELIO.Workflow.Common.Exceptions;
 using VALRELIO.Workflow.Common.Validators;
 using VALRELIO.Workflow.Process.Common;
 using VALRELIO.Workflow.Process.Validators;

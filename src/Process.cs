@@ -232,7 +232,7 @@ namespace VALRELIO.Workflow.Process
         /// <summary>
         /// Joins the code and version with a dot, for example "P1" and 0 give "P1.0".
         /// </summary>
-        protected virtual string DoGetFullCode()
+        protected override string DoGetFullCode()
         {
             return Code + "." + Version.ToString();
         }

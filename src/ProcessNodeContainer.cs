@@ -3,15 +3,10 @@ using VALRELIO.Workflow.Process.Common;
 using VALRELIO.Workflow.Process.Tasks;
 using VALRELIO.Workflow.Process.Rules;
 using VALRELIO.Workflow.Process.Events;
-using VALRELIO.Workflow.Runtime.Common;
 using VALRELIO.Workflow.Process.Parsers.XML;
-using Pilot.Runtime.Common;
-using VALRELIO.Workflow.Process.PI;
 using VALRELIO.Workflow.Process.Handlers;
 using VALRELIO.Workflow.Process.Validators;
-using VALRELIO.Workflow.Common.Helpers;
 using VALRELIO.Workflow.Common.Validators;
-using PILOT.Runtime.Common.BaseObjects;
 
 namespace VALRELIO.Workflow.Process
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VALRELIO.Workflow.Common.Exceptions;
 using VALRELIO.Workflow.Process.Activities;
 using VALRELIO.Workflow.Process.Common;
 using VALRELIO.Workflow.Process.Handlers;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace VALRELIO.Workflow.Process.Common
 {
+    using Process = global::VALRELIO.Workflow.Process;
     /// <summary>
     /// 批准信息信息。
     /// </summary>
@@ -1581,7 +1582,7 @@ namespace VALRELIO.Workflow.Process
         /// <summary>
         /// 获取或设置事件屏蔽条件。
         /// </summary>
-        [Process.Validators.ProcessObjectValidatorAttribute("", false)]
+        [Workflow.Process.Validators.ProcessObjectValidatorAttribute("", false)]
         public Common.Condition Condition
         {
             get
@@ -1667,12 +1668,12 @@ namespace VALRELIO.Workflow.Process
     /// </summary>
     public class EntityListener : Listener
     {
-        private Process.Operations.ProcessOperation _operation;
+        private Workflow.Process.Operations.ProcessOperation _operation;
         /// <summary>
         /// 获取或设置子流程所适应的操作类型对象。
         /// </summary>
-        [Process.Validators.ProcessObjectValidatorAttribute("", false)]
-        public Process.Operations.ProcessOperation Operation
+        [Workflow.Process.Validators.ProcessObjectValidatorAttribute("", false)]
+        public Workflow.Process.Operations.ProcessOperation Operation
         {
             get
             {
@@ -1737,12 +1738,12 @@ namespace VALRELIO.Workflow.Process
             _listeners.Add(listener);
         }
 
-        private Process.Validators.ProcessList<EntityListener> _listeners = new Process.Validators.ProcessList<EntityListener>(false);
+        private Workflow.Process.Validators.ProcessList<EntityListener> _listeners = new Workflow.Process.Validators.ProcessList<EntityListener>(false);
         /// <summary>
         /// 获取或设置事件集合。
         /// </summary>
-        [Process.Validators.ProcessListValidatorAttribute(false)]
-        public Process.Validators.ProcessList<EntityListener> Listeners
+        [Workflow.Process.Validators.ProcessListValidatorAttribute(false)]
+        public Workflow.Process.Validators.ProcessList<EntityListener> Listeners
         {
             get { return _listeners; }
             set
@@ -1888,6 +1889,7 @@ namespace VALRELIO.Workflow.Process
 
 namespace VALRELIO.Workflow.Process.Handlers
 {
+    using Process = global::VALRELIO.Workflow.Process;
     /// <summary>
     /// 处理器基类。
     /// </summary>

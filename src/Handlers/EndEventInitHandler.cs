@@ -1,5 +1,4 @@
 using VALRELIO.Workflow.Common.Resources;
-using VALRELIO.Workflow.Common.Helper;
 
 namespace VALRELIO.Workflow.Process.Handlers
 {

@@ -1,6 +1,5 @@
 using VALRELIO.Workflow.Process.Validators;
 using VALRELIO.Workflow.Process.Rules;
-using VALRELIO.Workflow.Process.Misc;
 
 namespace VALRELIO.Workflow.Process.Handlers
 {

@@ -3,6 +3,8 @@ namespace VALRELIO.Workflow.Process.Parsers
 	using VALRELIO.Workflow.Common;
 	using VALRELIO.Workflow.Common.Actions;
 	using VALRELIO.Workflow.Process.Handlers;
+	using Handler = VALRELIO.Workflow.Process.Handlers.Handler;
+	using Listener = VALRELIO.Workflow.Process.Listener;
 	
 	public class ListenerParser : ParserImpl
 	{

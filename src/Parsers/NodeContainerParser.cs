@@ -89,7 +89,7 @@ namespace VALRELIO.Workflow.Process.Parsers
 	{
 		protected override object DoCreateObject()
 		{
-			return new Range();
+			return new ProcessRange();
 		}
 
 	}

@@ -2,12 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using VALRELIO.Workflow.Process.Parsers;
-using VALRELIO.Runtime.Common;
 using VALRELIO.Workflow.Process.Validators;
 using VALRELIO.Workflow.Process;
-using VALRELIO.Workflow.Misc;
 using VALRELIO.Workflow.Common.Validators;
-using VALRELIO.Runtime.Common.Collections;
 
 namespace VALRELIO.Workflow.Process.Parsers
 {

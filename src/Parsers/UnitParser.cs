@@ -1,11 +1,8 @@
 using System;
 using VALRELIO.Workflow.Process.Parsers;
-using VALRELIO.Runtime.Common;
 using VALRELIO.Workflow.Process.Validators;
 using VALRELIO.Workflow.Process;
-using VALRELIO.Workflow.Misc;
 using VALRELIO.Workflow.Common.Validators;
-using VALRELIO.Runtime.Common.Collections;
 using VALRELIO.Workflow.Process.Parsers.Common;
 
 namespace VALRELIO.Workflow.Process.Parsers

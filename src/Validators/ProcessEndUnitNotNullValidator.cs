@@ -1,6 +1,5 @@
 using System;
 
-using VALRELIO.Workflow.Common.Helper;
 using VALRELIO.Workflow.Common.Resources;
 
 using VALRELIO.Runtime.Validation;

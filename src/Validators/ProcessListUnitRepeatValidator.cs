@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using VALRELIO.Workflow.Common.Helper;
 using VALRELIO.Workflow.Common.Resources;
 
 using VALRELIO.Runtime.Validation;

@@ -5,7 +5,6 @@ using System.Reflection;
 
 using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;
-using VALRELIO.Workflow.Common.Helper;
 using VALRELIO.Workflow.Common.Resources;
 
 namespace VALRELIO.Workflow.Process.Validators

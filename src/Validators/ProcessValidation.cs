@@ -12,11 +12,6 @@ using VALRELIO.Runtime.Validation.Reflection;
 
 namespace VALRELIO.Workflow.Process.Validators
 {
-    public enum ProcessValidationType
-    {
-        System,
-        User
-    }
     public class ProcessValidationResultKeyCreator : IValidationResultKeyCreator
     {
         public ValidationURI CreateKey(object value, IMember member, object target, IType type)
@@ -251,6 +246,7 @@ namespace VALRELIO.Workflow.Process.Validators
             // If validation throws, the restore below does not run and the node stays detached
             // from its owner.
             results = validator.Validate(node);
+            ResultFormatKey(results);
             if (!allParentPath)
             {
                 node.Owner = tmpOwner;

@@ -18,7 +18,7 @@ namespace VALRELIO.Workflow.Process.Validators
         /// <summary>
         /// The defaults are overwritten in the constructor; the type argument is required.
         /// </summary>
-        private SameNullOrNotNullType _sameNullOrNotNullType = SameNullOrNotNullType.Same;
+        private SameNullOrNotNullType _sameNullOrNotNullType = SameNullOrNotNullType.AllNotNull;
         private SameNullOrNotNullThen _sameNullOrNotNullThen = SameNullOrNotNullThen.AllPropertyThen;
         private bool _needGetTarget;
 

@@ -1,16 +1,12 @@
 using System;
 using VALRELIO.Workflow.Process.Parsers;
-using VALRELIO.Runtime.Common;
 using VALRELIO.Workflow.Process.Validators;
 using VALRELIO.Workflow.Process;
-using VALRELIO.Workflow.Misc;
 using VALRELIO.Workflow.Common.Validators;
-using VALRELIO.Runtime.Common.Collections;
 using VALRELIO.Workflow.Process.Parsers.Rules;
 using VALRELIO.Workflow.Process.Parsers.Common;
 using VALRELIO.Workflow.Process.Rules;
 using VALRELIO.Workflow.Process.Activities;
-using VALRELIO.Workflow.Process.Parsers.Notices;
 
 namespace VALRELIO.Workflow.Process.Parsers.Activities
 {

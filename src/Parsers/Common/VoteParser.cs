@@ -1,8 +1,6 @@
 namespace VALRELIO.Workflow.Process.Parsers.Common
 {
 	using VALRELIO.Workflow.Process.Common;
-	using VALRELIO.Workflow.Process.Properties;
-	using VALRELIO.Workflow.Runtime;
 	
 	/// <summary>
 	///presented the parser of the <see cref="Vote"/>.

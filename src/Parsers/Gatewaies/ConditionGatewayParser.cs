@@ -1,7 +1,6 @@
 namespace VALRELIO.Workflow.Process.Parsers.Gatewaies
 {
 	using VALRELIO.Workflow.Common;
-	using VALRELIO.Workflow.Process.Conditions;
 	using VALRELIO.Workflow.Process.Gatewaies;
     
 	///<summary>

@@ -2,7 +2,6 @@ namespace VALRELIO.Workflow.Process.Parsers.Handlers
 {
 	using VALRELIO.Workflow.Process.Handlers;
 	using VALRELIO.Workflow.Process.Rules;
-	using VALRELIO.Workflow.Process.Actions;
 	
 	///<summary>
 	///处理器的解析器虚类。
