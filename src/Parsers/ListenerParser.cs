@@ -64,7 +64,7 @@ namespace VALRELIO.Workflow.Process.Parsers
 			    DoSerializeObject(Listener.Condition, "condition");
 			}
 			
-			this.DoSerializeList<IHandler>(Listener.Handlers, "", true);
+			this.DoSerializeList<IHandler>(Listener.Handlers, "", false);
 		}
 		
 		/// <summary>

@@ -27,6 +27,11 @@ namespace VALRELIO.Workflow.Process.Parsers
 			if(parser.Object is Node)
 			{
 				Node o = (Node)parser.Object;
+				// A start event becomes the StartEvent of a process or range.
+				if (o is VALRELIO.Workflow.Process.Events.StartEvent && NodeContainer is ProcessNodeContainer)
+				{
+				    ((ProcessNodeContainer)NodeContainer).StartEvent = (VALRELIO.Workflow.Process.Events.StartEvent)o;
+				}
 				o.Container = NodeContainer;
 				NodeContainer.AddNode(o);
 				return;

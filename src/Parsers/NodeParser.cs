@@ -90,7 +90,8 @@ namespace VALRELIO.Workflow.Process.Parsers
             DoSerializeList<VALRELIO.Workflow.Process.Common.Attribute>(Node.Attributes, "", true);
             DoSerializeList<VALRELIO.Workflow.Process.Common.Property>(Node.Properties, "", true);
 
-            DoSerializeList<Listener>(Node.Listeners, "", true);
+            // Listeners that Init adds are not part of the model.
+            DoSerializeList<Listener>(Node.Listeners.FindAll(l => !l.Internal), "", true);
 
             DoSerializeList<Entity>(Node.Entities, "", true);
 

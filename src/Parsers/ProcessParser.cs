@@ -11,6 +11,27 @@ namespace VALRELIO.Workflow.Process.Parsers
     ///</summary>
     public class ProcessParser : NodeContainerParser
     {
+        private ParserFactory _parserFactory;
+
+        /// <summary>
+        /// The process parser makes the factory that every parser below it comes from.
+        /// </summary>
+        public ProcessParser()
+        {
+            _parserFactory = new ParserFactory(this);
+            Factory = _parserFactory;
+        }
+
+        /// <summary>
+        /// Once the whole tree is read, Init runs on every parser made for it, so that references
+        /// by code find units defined anywhere in the document.
+        /// </summary>
+        public override void XMLToObject(IXMLNode rootNode)
+        {
+            base.XMLToObject(rootNode);
+            _parserFactory.Init();
+        }
+
         protected override object DoCreateObject()
         {
             return new Process();

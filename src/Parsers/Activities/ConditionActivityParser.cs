@@ -37,7 +37,7 @@ namespace VALRELIO.Workflow.Process.Parsers.Activities
             base.DoParseAttribute();
             // Attributes are read before children, so a condition child element is parsed after
             // this value is set.
-            this.ConditionActivity.Condition.Value = _content.GetAttributeStringValue("condition", "");
+            this.ConditionActivity.Condition.Value = _content.GetAttributeStringValue("condition", this.ConditionActivity.Condition.Value);
         }
 
         protected override void DoSerialize()

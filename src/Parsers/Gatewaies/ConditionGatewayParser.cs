@@ -20,7 +20,7 @@ namespace VALRELIO.Workflow.Process.Parsers.Gatewaies
 			base.DoParseAttribute();
 			// The condition can come from this attribute and also from a "condition" child. The
 			// child is parsed later into the same object.
-			ConditionGateway.Condition.Value = _content.GetAttributeStringValue("condition", "");
+			ConditionGateway.Condition.Value = _content.GetAttributeStringValue("condition", ConditionGateway.Condition.Value);
 		}
 
 		/// <summary>

@@ -388,7 +388,7 @@ namespace VALRELIO.Workflow.Process.Parsers.Handlers
 	{
 		protected override object DoCreateObject()
 		{
-			return new CCRuleHandlerParser();
+			return new CCRuleHandler();
 		}
 		
 		protected override void DoParseAttribute()

@@ -39,6 +39,17 @@ namespace VALRELIO.Workflow.Process.Parsers.Operations
 		}
 	}
 
+	/// <summary>
+	/// The abort operation on a process only; it has the same attributes.
+	/// </summary>
+	public class AbortOperation2Parser : ProcessOperationParser
+	{
+		protected override object DoCreateObject()
+		{
+			return new AbortOperation2();
+		}
+	}
+
 	///<summary>
 	///作废操作的解析器
 	///</summary>
@@ -197,6 +208,21 @@ namespace VALRELIO.Workflow.Process.Parsers.Operations
 		}
 
 		/// <summary>
+		/// The name is the third part of the command.
+		/// </summary>
+		protected override void DoParseAttribute()
+		{
+			base.DoParseAttribute();
+			StartOperation.Name = _content.GetAttributeStringValue("name", "");
+		}
+
+		protected override void DoSerialize()
+		{
+			base.DoSerialize();
+			_content.SetAttributeStringValue("name", StartOperation.Name, "");
+		}
+
+		/// <summary>
 		/// Though named StartOperation, this property returns StartAndAdvanceOperation, not the
 		/// type built by StartOperationParser.
 		/// </summary>
@@ -254,13 +280,26 @@ namespace VALRELIO.Workflow.Process.Parsers.Operations
 
     #region StartOperation
 	/// <summary>
-	/// Only the created type differs; it reads and writes the process attributes only.
+	/// Reads and writes the process attributes and the process name, the third part of the
+	/// command.
 	/// </summary>
 	public class StartOperationParser : ProcessOperationParser
 	{
 		protected override object DoCreateObject()
 		{
 			return new StartOperation();
+		}
+
+		protected override void DoParseAttribute()
+		{
+			base.DoParseAttribute();
+			StartOperation.ProcessName = _content.GetAttributeStringValue("processName", "");
+		}
+
+		protected override void DoSerialize()
+		{
+			base.DoSerialize();
+			_content.SetAttributeStringValue("processName", StartOperation.ProcessName, "");
 		}
 
 		public StartOperation StartOperation

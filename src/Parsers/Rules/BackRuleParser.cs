@@ -23,7 +23,7 @@ namespace VALRELIO.Workflow.Process.Parsers.Rules
             // Each read falls back to the rule's current value when the attribute is absent. So an
             // element without "advanceTo" keeps whatever BackRule set up.
             BackRule.ThenAdvanceMode = _content.GetAttributeStringValue("advanceTo", BackRule.ThenAdvanceMode);
-            BackRule.ToRange = _content.GetAttributeStringValue("toRange", "");
+            BackRule.ToRange = _content.GetAttributeStringValue("toRange", BackRule.ToRange);
             BackRule.FillParallel = _content.GetAttributeBoolValue("fillParallel", BackRule.FillParallel);
             BackRule.CancelParallel = _content.GetAttributeBoolValue("cancelParallel", BackRule.CancelParallel);
             BackRule.CacheControl = _content.GetAttributeBoolValue("cacheControl", BackRule.CacheControl);
@@ -31,7 +31,7 @@ namespace VALRELIO.Workflow.Process.Parsers.Rules
             BackRule.Force = _content.GetAttributeBoolValue("force", BackRule.Force);
             // This writes into the existing BackCondition object, not a new one. A nested
             // backCondition element is later parsed into that same object as well.
-            BackRule.BackCondition.Value = _content.GetAttributeStringValue("backCondition", "");
+            BackRule.BackCondition.Value = _content.GetAttributeStringValue("backCondition", BackRule.BackCondition.Value);
         }
 
         protected override void DoSerialize()

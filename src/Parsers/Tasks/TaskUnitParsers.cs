@@ -45,6 +45,8 @@ namespace VALRELIO.Workflow.Process.Parsers.Tasks
         protected override void DoSerialize()
         {
             base.DoSerialize();
+            // Script and service tasks share this parser but are not handler tasks.
+            if (Object is HandlerTask && HandlerTask.Handler != null) DoSerializeObject(HandlerTask.Handler);
         }
 
 
