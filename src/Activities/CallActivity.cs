@@ -30,9 +30,9 @@ namespace VALRELIO.Workflow.Process.Activities
         private Expression _data = new Expression(null);
         public CallActivity()
         {
-            base.OnProcessObjectFieldChanged(null, _callHandler, "CallHandler");
-            base.OnProcessObjectFieldChanged(null, _advanceHandler, "AdvanceHandler");
-            base.OnProcessObjectFieldChanged(null, _noticeHandler, "NoticeHandler");
+            base.OnProcessObjectFieldChanged(null, _callHandler, "CallActivityRuleHandler");
+            base.OnProcessObjectFieldChanged(null, _advanceHandler, "AdvanceRuleHandler");
+            base.OnProcessObjectFieldChanged(null, _noticeHandler, "NoticeRuleHandler");
             
             // The _data expression is not registered, so changes to Data are not reported.
             base.OnProcessObjectFieldChanged(null, _calledElement, "CalledElement");

@@ -20,7 +20,7 @@ namespace VALRELIO.Workflow.Process.Events
             this.OnProcessObjectFieldChanged(null, _handler, "Handler");
         }
 
-        [SameNullOrNotNullValidator("InputTransitions", "Signal", SameNullOrNotNullType.Mutex, SameNullOrNotNullThen.FormerPropertyNullThen)]
+        [SameNullOrNotNullValidator("InputTransitions", "Signal", SameNullOrNotNullType.Mutex, SameNullOrNotNullThen.FormerPropertyNullThen, true)]
         [ProcessSingnalNotInListValidator(false)]
         public string Signal
         {

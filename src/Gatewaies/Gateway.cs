@@ -51,7 +51,7 @@ namespace VALRELIO.Workflow.Process.Gatewaies
 		}
 
         [ProcessNotNullOrEmptyValidator]
-        [SameValueOrNotValidator("TrueUnitID", "FalseUnitID", SameValueType.NotSame, false)]
+        [SameValueOrNotValidator("TrueUnitID", "FalseUnitID", SameValueType.NotSame, false, true)]
         public string TrueUnitID
         {
             // Returns null when TrueUnit is unset or is no longer one of the output units, so a
@@ -109,7 +109,7 @@ namespace VALRELIO.Workflow.Process.Gatewaies
 			_forkRuleHandler.Rules.Add(forkRule);
 		}
 
-        [SameNullOrNotNullValidator("MoreOutputUnits", "ForkRules", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen)]
+        [SameNullOrNotNullValidator("MoreOutputUnits", "ForkRules", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen, true)]
         public ProcessList<Rule> ForkRules
 		{
 			get{ return _forkRuleHandler.Rules; }
@@ -146,7 +146,7 @@ namespace VALRELIO.Workflow.Process.Gatewaies
 			_joinRuleHandler.Rules.Add(joinRule);
 		}
 
-        [SameNullOrNotNullValidator("MoreInputUnits", "JoinRules", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen)]
+        [SameNullOrNotNullValidator("MoreInputUnits", "JoinRules", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen, true)]
         public ProcessList<Rule> JoinRules
         {
 			get{ return _joinRuleHandler.Rules; }

@@ -21,7 +21,7 @@ namespace VALRELIO.Workflow.Process.Rules
         /// </summary>
         public StartRule()
         {
-            this.OnProcessObjectFieldChanged(null, _piAttributes, "ProcessInstanceAttributes");
+            this.OnProcessObjectFieldChanged(null, _piAttributes, "PIAttributes");
             this.OnProcessObjectFieldChanged(null, _calendar, "Calendar");
             this.OnProcessObjectFieldChanged(null, _predefined, "Predefined");
             this.OnProcessObjectFieldChanged(null, _urgers, "Urgers");

@@ -94,12 +94,11 @@ namespace VALRELIO.Workflow.Process.Rules
             get { return _operates; }
             set
             {
-                // Replacing the list reports the change under "Triggers", while the constructor
-                // registers the same field as "Operates".
+                // Replacing the list moves the "Operates" link to the new list.
                 if (object.Equals(value, _operates)) return;
                 ProcessList<Operate> oldValue = _operates;
                 _operates = value;
-                this.OnProcessObjectFieldChanged(oldValue, value, "Triggers");
+                this.OnProcessObjectFieldChanged(oldValue, value, "Operates");
             }
         }
 
@@ -177,7 +176,7 @@ namespace VALRELIO.Workflow.Process.Rules
         }
 
         [ProcessListValidator(false)]
-        [SameNullOrNotNullValidator("When", "ExecutorRanges", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen)]
+        [SameNullOrNotNullValidator("When", "ExecutorRanges", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen, true)]
         new public ProcessList<Executor> ExecutorRanges
         {
             get

@@ -105,7 +105,7 @@ namespace VALRELIO.Workflow.Process.Validators
                 }
                 else
                 {
-                    return this.CheckParentProcess(parentProcess.Container);
+                    return this.CheckParentProcess(parentProcess);
                 }
             }
             return true;

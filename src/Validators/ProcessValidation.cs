@@ -338,10 +338,9 @@ namespace VALRELIO.Workflow.Process.Validators
                         tmpParentNode = obj;
                     }
                     // Each segment is resolved against the value of the previous segment, so the
-                    // walk follows the actual object graph. An unknown name returns null and the
-                    // next access throws.
+                    // walk follows the actual object graph. An unknown name gives an empty name.
                     PropertyInfo property = tmpParentNode.GetType().GetProperty(arrMembers[i]);
-                    if(propertyKey == null)
+                    if(property == null)
                     {
                         return "";
                     }

@@ -2,10 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using VALRELIO.Workflow.Common.Actions;
 using VALRELIO.Workflow.Process.Activities;
+using VALRELIO.Workflow.Process.Common;
 using VALRELIO.Workflow.Process.Events;
 using VALRELIO.Workflow.Process.Handlers;
 using VALRELIO.Workflow.Process.Rules;
 using VALRELIO.Workflow.Process.Tasks;
+using VALRELIO.Workflow.Process.Validators;
 using Xunit;
 
 namespace VALRELIO.Workflow.Process.Tests
@@ -128,6 +130,7 @@ namespace VALRELIO.Workflow.Process.Tests
             Assert.Equal("Nodes[\"T\"]/Rules[0]", rule.ObjectPathName);
             Assert.Equal("Nodes[\"T\"]/Rules[0]/Calendar", rule.Calendar.ObjectPathName);
             Assert.Equal("P1.T", ((Node)rule.Owner.Owner).FullCode);
+            Assert.Equal("", ProcessValidation.GetObjectPathName(rule, "Missing"));
         }
 
         [Fact]
@@ -146,6 +149,12 @@ namespace VALRELIO.Workflow.Process.Tests
             Assert.Null(first.MemberName);
             Assert.Same(task, second.Owner);
             Assert.Equal("Handler", second.MemberName);
+
+            UserRule rule = new UserRule();
+            ProcessList<Operate> operates = new ProcessList<Operate>();
+            rule.Operates = operates;
+            operates.Add(new Operate());
+            Assert.Equal("/Operates[0]", operates[0].ObjectPath);
         }
     }
 }
