@@ -5,6 +5,11 @@ namespace VALRELIO.Workflow.Process.Operations
     /// </summary>
     public class StartAndAdvanceOperation : ProcessOperation
     {
+        /// <summary>
+        /// Sets the operator name that ProcessOperation.Name returns.
+        /// </summary>
+        public StartAndAdvanceOperation() { base._name = "startProcessAndAdvance"; }
+
         private string _name;
         public string Name
         {
