@@ -91,6 +91,7 @@ namespace VALRELIO.Workflow.Process.Parsers
             {
                 ProcessObject.AddUrger((Executor)o);
             }
+            // The creator, the modifier and the UI were filled in place.
             else if (!(o is Executor || o is UI))
             {
                 base.DoAfterParseChildNode(node, parser);
