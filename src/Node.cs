@@ -152,7 +152,7 @@ namespace VALRELIO.Workflow.Process
             get
             {
                 // The result is cached the first time it is read. A null result is looked up again
-                // on the next read, but a found Process stays cached even after Container changes.
+                // on the next read, and a new Container clears the cached Process.
                 if (_process == null)
                 {
                     _process = DoGetProcess();
@@ -163,6 +163,7 @@ namespace VALRELIO.Workflow.Process
         protected virtual void SetContainer(NodeContainer value)
         {
             _container = value;
+            _process = null;
         }
         public NodeContainer Container
         {

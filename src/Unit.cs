@@ -54,7 +54,8 @@ namespace VALRELIO.Workflow.Process
         /// <summary>
         /// Does nothing for a transition that is not registered. Removing a unit from the list
         /// takes out only one occurrence, which matters when there are parallel flows between the
-        /// same two units.
+        /// same two units; the source keeps this unit in its output units while another flow
+        /// still joins them.
         /// </summary>
         public void RemoveInputTransition(Transition transition)
         {
@@ -72,7 +73,7 @@ namespace VALRELIO.Workflow.Process
                     return;
                 }
                 _inputUnits.Remove(flow.Source);
-                if (flow.Source._outputUnits.Contains(this))
+                if (flow.Source._outputUnits.Contains(this) && !_inputFlows.Exists(f => f.Source == flow.Source))
                 {
                     flow.Source._outputUnits.Remove(this);
                 }
@@ -125,7 +126,7 @@ namespace VALRELIO.Workflow.Process
                     return;
                 }
                 _outputUnits.Remove(flow.Target);
-                if (flow.Target._inputUnits.Contains(this))
+                if (flow.Target._inputUnits.Contains(this) && !_outputFlows.Exists(f => f.Target == flow.Target))
                 {
                     flow.Target._inputUnits.Remove(this);
                 }

@@ -42,7 +42,16 @@ namespace VALRELIO.Workflow.Process.Common
         public MultiLangName Remark
         {
             get { return _remark; }
-            set { _remark = value; }
+            set
+            {
+                if (Object.Equals(value, _remark))
+                {
+                    return;
+                }
+                var old = _remark;
+                _remark = value;
+                OnProcessObjectFieldChanged(old, value, "Remark");
+            }
         }
 
 
@@ -75,7 +84,16 @@ namespace VALRELIO.Workflow.Process.Common
         public Process.Validators.ProcessList<Common.VoteItem> Items
         {
             get { return _items; }
-            set { _items = value; }
+            set
+            {
+                if (Object.Equals(value, _items))
+                {
+                    return;
+                }
+                var old = _items;
+                _items = value;
+                OnProcessObjectFieldChanged(old, value, "Items");
+            }
         }
 
         /// <summary>
@@ -1056,7 +1074,7 @@ namespace VALRELIO.Workflow.Process.Common
                 {
                     return false;
                 }
-                if (_service.Contains("http://"))
+                if (_service.Contains("http://") || _service.Contains("https://"))
                 {
                     return true;
                 }

@@ -14,8 +14,8 @@ namespace VALRELIO.Workflow.Process.Rules
 
         public VoteRule()
         {
-            // Registers the initial vote so it is tracked from construction; the setter does not
-            // raise a change event.
+            // Registers the initial vote so it is tracked from construction; the setter moves the
+            // "Vote" link to a new vote.
             OnProcessObjectFieldChanged(null, _vote, "Vote");
         }
 
@@ -25,7 +25,13 @@ namespace VALRELIO.Workflow.Process.Rules
         public Vote Vote
         {
             get { return _vote; }
-            set { _vote = value; }
+            set
+            {
+                if (object.Equals(value, _vote)) return;
+                Vote oldValue = _vote;
+                _vote = value;
+                OnProcessObjectFieldChanged(oldValue, value, "Vote");
+            }
         }
 
         #endregion

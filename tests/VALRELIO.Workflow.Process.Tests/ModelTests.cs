@@ -88,6 +88,23 @@ namespace VALRELIO.Workflow.Process.Tests
             Assert.Contains(ProcessErrorCode.NOT_FOUND_UNIT, error.Message);
             Assert.Contains("X", error.Message);
             Assert.Throws<VALRELIOProcessException>(() => s.GetForkUnit());
+
+            // Two parallel flows: the units stay linked while one of them is left.
+            SequenceFlow twin = Flow(process, "F7", j, e);
+            twin.Target = null;
+            Assert.NotEqual(-1, j.OutputUnits.IndexOf(e));
+            SequenceFlow back = Add<SequenceFlow>(process, "F8");
+            back.Target = a;
+            back.Source = b;
+            SequenceFlow back2 = Add<SequenceFlow>(process, "F9");
+            back2.Target = a;
+            back2.Source = b;
+            back.Source = null;
+            Assert.NotEqual(-1, a.InputUnits.IndexOf(b));
+
+            Service service = new Service();
+            service.ServiceMame = "https://host/api";
+            Assert.True(service.WebService);
         }
 
         [Fact]
@@ -155,6 +172,12 @@ namespace VALRELIO.Workflow.Process.Tests
             rule.Operates = operates;
             operates.Add(new Operate());
             Assert.Equal("/Operates[0]", operates[0].ObjectPath);
+
+            VoteRule voteRule = new VoteRule();
+            Vote vote = new Vote();
+            voteRule.Vote = vote;
+            Assert.Same(voteRule, vote.Owner);
+            Assert.Equal("Vote", vote.MemberName);
         }
     }
 }

@@ -60,15 +60,15 @@ namespace VALRELIO.Workflow.Process.Parsers.XML
         }
 
         /// <summary>
-        /// Writes into a document that exists only inside this method, so the result is not
-        /// returned to the caller.
+        /// Writes into a document loaded from the given text and returns that document's XML.
         /// </summary>
-        public static void ProcessToXML(string content, Process process)
+        public static string ProcessToXML(string content, Process process)
         {
             XmlDocument document = new XmlDocument();
             document.LoadXml(content);
 
             ProcessToXML(document, process);
+            return document.OuterXml;
         }
     }
 
