@@ -49,7 +49,7 @@ namespace VALRELIO.Workflow.Process.Validators
         /// <param name="param"></param>
         /// <param name="ruleset"></param>
         public ObjectProcessValidator(string propertyKey, Type validatorType, object[] param, string ruleset)
-            : this(propertyKey, validatorType, param, string.Empty,false)
+            : this(propertyKey, validatorType, param, ruleset,false)
         {
         }
 
@@ -113,7 +113,7 @@ namespace VALRELIO.Workflow.Process.Validators
 
             if (target != null)
             {
-                object tempObj = null;
+                object tempObj = target;
                 var propertyKeyNames = _propertyKey.Split(new char[] { '.' });
                 IOwnerAware saveIOwnerAware = null;
 
@@ -132,9 +132,9 @@ namespace VALRELIO.Workflow.Process.Validators
                 {
                     if (tempObj == null)
                     {
-                        // The path is always walked from objectToValidate, even when the target
-                        // came from currentTarget.
-                        tempObj = objectToValidate;
+                        // The path is walked from the target; a null on the way makes the value at
+                        // its end null.
+                        break;
                     }
 
                     var pi = tempObj.GetType().GetProperty(propertyKeyNames[i]);

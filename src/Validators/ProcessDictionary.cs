@@ -94,10 +94,10 @@ namespace VALRELIO.Workflow.Process.Validators
             }
             set
             {
-                //相等赋值操作
-                if (Object.Equals(value, base[key]))
+                //相等赋值操作；新键没有旧值
+                TValue oldvalue;
+                if (base.TryGetValue(key, out oldvalue) && Object.Equals(value, oldvalue))
                     return;
-                var oldvalue = base[key];
                 base[key] = value;
                 OnProcessObjectFieldChanged(oldvalue, value, key);
             }
@@ -213,11 +213,11 @@ namespace VALRELIO.Workflow.Process.Validators
                 string nameResources = null;
                 if (!IgnoreObjectPathName)
                 {
-                    // This reflects on Owner's type by MemberName, so it needs a non-null Owner
-                    // with a property of exactly that name. An indexed name such as Steps["a"]
-                    // matches no property, so GetProperty returns null and the next access throws.
-                    nameResources = VALRELIO.Workflow.Common.Resources.ProcessValidationNameResources.GetNameResources(
-                    this.Owner.GetType().GetProperty(this.MemberName).DeclaringType.FullName + "." + this.MemberName);
+                    // This reflects on Owner's type by MemberName. Without an Owner, or for a name
+                    // that matches no property, such as the indexed Steps["a"], no resource is read.
+                    var property = (this.Owner == null || this.MemberName == null) ? null : this.Owner.GetType().GetProperty(this.MemberName);
+                    nameResources = property == null ? null : VALRELIO.Workflow.Common.Resources.ProcessValidationNameResources.GetNameResources(
+                    property.DeclaringType.FullName + "." + this.MemberName);
                     // A missing resource falls back to the raw member name, while the
                     // ProcessPathNull marker deliberately hides this level by making the name
                     // empty.

@@ -70,9 +70,9 @@ namespace VALRELIO.Workflow.Process.Validators
         }
         public bool Remove(TValue item)
         {
-            // The item is unlinked before the membership check, so it loses its owner links even
-            // when it is not in this list.
-            OnProcessObjectFieldChanged(item, null, null);
+            // Only an item of this list loses its owner links.
+            if (Contains(item))
+                OnProcessObjectFieldChanged(item, null, null);
             int oldindex = IndexOf(item);
             bool result = base.Remove(item);
             if (result)
@@ -280,11 +280,12 @@ namespace VALRELIO.Workflow.Process.Validators
                 string nameResources = null;
                 if (!IgnoreObjectPathName)
                 {
-                    // This reflects on Owner's type by MemberName, so it requires a non-null Owner
-                    // and a property with exactly this MemberName. Names that include an index
-                    // such as [0] find no property.
-                    nameResources = VALRELIO.Workflow.Common.Resources.ProcessValidationNameResources.GetNameResources(
-                    this.Owner.GetType().GetProperty(this.MemberName).DeclaringType.FullName + "." + this.MemberName);
+                    // This reflects on Owner's type by MemberName. Without an Owner, or for a name
+                    // that matches no property, such as one that includes an index like [0], no
+                    // resource is read.
+                    var property = (this.Owner == null || this.MemberName == null) ? null : this.Owner.GetType().GetProperty(this.MemberName);
+                    nameResources = property == null ? null : VALRELIO.Workflow.Common.Resources.ProcessValidationNameResources.GetNameResources(
+                    property.DeclaringType.FullName + "." + this.MemberName);
                     // An empty resource falls back to the member name, and the ProcessPathNull
                     // marker hides this level entirely.
                     nameResources = string.IsNullOrEmpty(nameResources) ? this.MemberName : (nameResources == VALRELIO.Workflow.Common.Validators.ProcessPath.ProcessPathNull) ? "" : nameResources;

@@ -63,9 +63,9 @@ namespace VALRELIO.Workflow.Process.Validators
                                 PropertyInfo pi = objPropertyObj.GetType().GetProperty(strKeyDepth[j]);
                                 if (pi == null)
                                 {
-                                    // A property that is not found ends the whole check with no
-                                    // result and no End log entry.
-                                    return;
+                                    // An element without the property does not match.
+                                    objPropertyObj = null;
+                                    break;
                                 }
                                 if (string.IsNullOrEmpty(pdir))
                                 {

@@ -138,11 +138,10 @@ namespace VALRELIO.Workflow.Process.Validators
                                 ValidationURI suburl = new ValidationURI(null, "");
                                 validationUri.CloneTo(suburl);
 
-                                // IndexOf needs the sequence to be an IList and finds the first
-                                // equal element, so an element that equals an earlier one reports
-                                // the earlier position. The index here is zero-based, while the
+                                // Every earlier element has stored one entry, so this is the
+                                // element's own position. The index here is zero-based, while the
                                 // positions in sameIndex are one-based.
-                                int varIndex = ((IList)enuObj).IndexOf(var);
+                                int varIndex = listValue.Count;
                                 if (!string.IsNullOrEmpty(suburl.Key))
                                 {
                                     suburl.Key += "[" + varIndex + "]";
@@ -170,6 +169,9 @@ namespace VALRELIO.Workflow.Process.Validators
                         }
                         catch
                         {
+                            // An element whose values cannot be read keeps its position with an
+                            // entry that equals no other.
+                            listValue.Add(new List<object> { new object() });
                         }
                     }
                 }

@@ -48,8 +48,8 @@ namespace VALRELIO.Workflow.Process.Validators
             List<SequenceFlow> list = objToValidate as List<SequenceFlow>;
             bool types = true;
             // Compares each pair once: with 3 connections it checks (0,1), (0,2) and (1,2). A list
-            // of 0 or 1 items never fails.
-            for (int i = 0; i < list.Count - 1; i++)
+            // of 0 or 1 items, or no list of connections, never fails.
+            for (int i = 0; list != null && i < list.Count - 1; i++)
             {
                 for (int j = i + 1; j < list.Count; j++)
                 {

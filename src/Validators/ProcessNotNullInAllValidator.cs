@@ -18,7 +18,7 @@ namespace VALRELIO.Workflow.Process.Validators
         private string[] _propertyKeys;
         /// <summary>
         /// False requires a value that is not null, not an empty string and not an empty
-        /// collection; true requires the opposite on all three checks.
+        /// collection; true requires a value that is null, an empty string or an empty collection.
         /// </summary>
         private bool _negated;
         private bool _needGetTarget;
@@ -47,7 +47,7 @@ namespace VALRELIO.Workflow.Process.Validators
             if (objToValidate != null)
             {
                 IEnumerable objs = null;
-                if (objs != null)
+                if (objToValidate is IEnumerable)
                 {
                     objs = objToValidate as IEnumerable;
                 }
@@ -83,9 +83,9 @@ namespace VALRELIO.Workflow.Process.Validators
                                     PropertyInfo prop = (propRef.GetType()).GetProperty(propKeys[keyIndex]);
                                     if (prop == null)
                                     {
-                                        // A segment naming no property ends the whole check at
-                                        // once, with no result logged.
-                                        return;
+                                        // A segment naming no property is tested as null.
+                                        propRef = null;
+                                        break;
                                     }
                                     propRef = prop.GetValue(propRef, null);
                                     if (propRef == null)
@@ -93,11 +93,11 @@ namespace VALRELIO.Workflow.Process.Validators
                                         break;
                                     }
                                 }
-                                // All three tests must agree with _negated. With _negated false:
+                                // An empty value must agree with _negated. With _negated false:
                                 // null fails, "" fails, an empty list fails, and "x" passes.
-                                bool bValidate = ((propRef == null) == _negated)
-                                            && ((propRef is string && (string)propRef == "") == _negated)
-                                            && ((propRef != null && (propRef is ICollection) && ((ICollection)(propRef)).Count == 0) == _negated);
+                                bool bValidate = ((propRef == null)
+                                            || (propRef is string && (string)propRef == "")
+                                            || (propRef != null && (propRef is ICollection) && ((ICollection)(propRef)).Count == 0)) == _negated;
                                 if (bValidate)
                                 {
                                     isValid = true;

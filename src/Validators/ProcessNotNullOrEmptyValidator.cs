@@ -59,15 +59,14 @@ namespace VALRELIO.Workflow.Process.Validators
                 obj = currentTarget;
             }
 
-            // A false bool always fails, whatever Negated is set to. Otherwise each test fails
+            // A false bool always fails, whatever Negated is set to. Otherwise the value fails
             // when its emptiness equals !Negated, so in the plain case null, "" and an empty
-            // collection fail. In the negated case any value that is not null also fails the first
-            // test, and anything that is not an empty string fails the second.
+            // collection fail, and in the negated case any other value fails.
             if (
                 (obj is bool && !(bool)obj) || 
-                ((null == obj) == !Negated) || 
-                (((obj is string) && (((string)obj) == "")) == !Negated) || 
-                ((obj != null && obj is ICollection && !(((ICollection)obj).Count > 0)) == !Negated)
+                (((null == obj) || 
+                ((obj is string) && (((string)obj) == "")) || 
+                (obj != null && obj is ICollection && !(((ICollection)obj).Count > 0))) == !Negated)
                 )
             {
                 // The message is built from objectToValidate even when currentTarget was the value

@@ -39,7 +39,7 @@ namespace VALRELIO.Workflow.Process.Validators
         {
             // Negated is read when the validator is created, not when the attribute is
             // constructed.
-            ProcessNotNullOrEmptyValidator validator = new ProcessNotNullOrEmptyValidator(Negated, _needGetTarget);
+            ProcessNotNullOrEmptyValidator validator = new ProcessNotNullOrEmptyValidator(_needGetTarget, Negated);
             return validator;
         }
 

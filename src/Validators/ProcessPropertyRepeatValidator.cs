@@ -94,9 +94,9 @@ namespace VALRELIO.Workflow.Process.Validators
                         {
                             if (property.ID == iprop.ID)
                             {
-                                // Add throws if one node property matches two process properties
-                                // with the same id, since the key would repeat.
-                                errorPropertys.Add(property, iprop);
+                                // A node property that matches two process properties with the
+                                // same id is reported once.
+                                errorPropertys[property] = iprop;
                             }
                         }
                     }

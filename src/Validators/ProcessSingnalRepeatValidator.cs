@@ -86,9 +86,8 @@ namespace VALRELIO.Workflow.Process.Validators
                                 if (j >= this._iSystemNum)
                                 {
                                     string fullName = list[j].GetValidatorNodeFullName();
-                                    // With no node full name, the caption stays empty instead of
-                                    // showing a lone name.
-                                    signalCaption = String.IsNullOrEmpty(fullName) ? "" : fullName + ProcessPath.ProcessPathSeparator + list[j].Name;
+                                    // With no node full name, the caption is the bare name.
+                                    signalCaption = String.IsNullOrEmpty(fullName) ? list[j].Name : fullName + ProcessPath.ProcessPathSeparator + list[j].Name;
                                 }
                                 else
                                 {

@@ -32,10 +32,10 @@ namespace VALRELIO.Workflow.Process.Validators
             }
             string captionName = null;
             string seperator = ProcessPath.ProcessPathSeparatorChar.ToString();
-            // Reflection on an empty member name returns null, so a value without a named member
-            // produces no key at all.
+            // A named member that the value's type does not declare produces no key; an empty
+            // name gives the key of the value itself.
             PropertyInfo property = value.GetType().GetProperty(memberName);
-            if (property == null)
+            if (property == null && memberName != "")
             {
                 return null;
             }
@@ -243,14 +243,19 @@ namespace VALRELIO.Workflow.Process.Validators
             }
             VALRELIO.Runtime.Validation.Validator validator = VALRELIO.Runtime.Validation.ValidationFactory.CreateValidatorFromAttributes(node.GetType());
             VALRELIO.Runtime.Validation.ValidationResults results = null;
-            // If validation throws, the restore below does not run and the node stays detached
-            // from its owner.
-            results = validator.Validate(node);
-            ResultFormatKey(results);
-            if (!allParentPath)
+            // The node is attached again even when validation throws.
+            try
             {
-                node.Owner = tmpOwner;
-                node.MemberName = tmpMemberName;
+                results = validator.Validate(node);
+                ResultFormatKey(results);
+            }
+            finally
+            {
+                if (!allParentPath)
+                {
+                    node.Owner = tmpOwner;
+                    node.MemberName = tmpMemberName;
+                }
             }
             ProcessValidationWriteLog(strGuid + " Validate End", "VALRELIO.Workflow.Process.Validators");
             if (results == null)

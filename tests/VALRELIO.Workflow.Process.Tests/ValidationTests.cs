@@ -137,6 +137,13 @@ namespace VALRELIO.Workflow.Process.Tests
             Assert.Equal(new[] { "Nodes[\"\"]/Code | Nodes[\"\"]/Code | The value must not be empty." }, Faults(Small("")).Where(f => f.Contains("/Code")));
             Assert.Equal(new[] { "Nodes[\"T\"]/UserRuleHandler/Rules | Nodes[\"T\"]/Rules | The value must not be empty." },
                 Faults(p => Task(p).UserRules.Clear()));
+
+            Assert.True(new ProcessNotNullOrEmptyValidator(false, true).Validate(null).IsValid);
+            Assert.False(new ProcessNotNullOrEmptyValidator(false, true).Validate("x").IsValid);
+            ProcessList<Property> properties = new ProcessList<Property>();
+            properties.Add(new Property());
+            Assert.False(new ProcessNotNullInAllValidator(new[] { "ID" }).Validate(properties).IsValid);
+            Assert.True(new ProcessNotNullInAllValidator(new[] { "ID" }, true).Validate(properties).IsValid);
         }
 
         [Fact]
@@ -156,6 +163,20 @@ namespace VALRELIO.Workflow.Process.Tests
             }));
             attribute.Value = "1";
             Assert.Empty(Faults(p => ((StartRule)p.StartRules[0]).AddPIAttribute(attribute)));
+
+            // A null on a dotted path is the value checked, not a restart from the root.
+            Process process = Small();
+            process.StartEvent = null;
+            Assert.False(new ObjectProcessValidator("StartEvent.Code", typeof(ProcessNotNullOrEmptyValidator), null).Validate(process).IsValid);
+            Assert.Equal(Task(process).ObjectPath, new ProcessValidationResultKeyCreator().CreateKey(Task(process), null, Task(process), null).Key);
+            ProcessDictionary<string, TaskAttribute> attributes = new ProcessDictionary<string, TaskAttribute>();
+            attributes["a"] = attribute;
+            Assert.Equal("[\"a\"]", attribute.MemberName);
+            Assert.Equal("", attributes.ObjectPathName);
+            Assert.Equal("", new ProcessList<Property>().ObjectPathName);
+            ProcessList<Property> properties = new ProcessList<Property>();
+            properties.Add(NewProperty("a", "A"));
+            Assert.False(new ProcessListExistBoolValidator("Missing", true).Validate(properties).IsValid);
         }
 
         [Fact]
@@ -173,6 +194,12 @@ namespace VALRELIO.Workflow.Process.Tests
                 "Nodes[\"T\"]/InputFlows | Nodes[\"T\"]/InputFlows | Two incoming flows come from the same unit.",
             }, Faults(p => Flow(p, p.GetUnitByID("S"), Task(p))));
             Assert.Empty(Faults(p => NewTask(p, "S")));
+
+            Process process = Small();
+            Task(process).AddProperty(NewProperty("a", "A"));
+            Task(process).AddProperty(NewProperty("a", "B"));
+            Assert.Single(new ProcessListRepeatValidator("ID").Validate(Task(process).Properties.Select(x => x)).Results);
+            Assert.True(new ProcessListUnitRepeatValidator(true).Validate(null).IsValid);
         }
 
         [Fact]
@@ -213,9 +240,11 @@ namespace VALRELIO.Workflow.Process.Tests
             {
                 "Nodes[\"X\"]/Handler/Signal/Name | Nodes[\"X\"]/Signal/暂停 | The signal name is already used by 暂停.",
                 "Nodes[\"E\"]/Properties[0] | Nodes[\"E\"]/Properties[0] | Property p has the ID of a process property.",
+                "Properties[1] | Properties[1] | ID repeats the value of item 1.",
             }, Faults(p =>
             {
                 p.AddProperty(NewProperty("p", "P"));
+                p.AddProperty(NewProperty("p", "R"));
                 p.GetUnitByID("E").AddProperty(NewProperty("p", "Q"));
                 Signal signal = Add<ThrowEvent>(p, "X", "T", null).Signal;
                 signal.Name = "暂停";
