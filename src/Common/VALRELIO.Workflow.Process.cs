@@ -317,7 +317,16 @@ namespace VALRELIO.Workflow.Process.Common
         public Expression UI
         {
             get { return _ui; }
-            set { _ui = value; }
+            set
+            {
+                if (Object.Equals(value, _ui))
+                {
+                    return;
+                }
+                var old = _ui;
+                _ui = value;
+                OnProcessObjectFieldChanged(old, value, "UI");
+            }
         }
 
 
@@ -328,7 +337,16 @@ namespace VALRELIO.Workflow.Process.Common
         public Expression Action
         {
             get { return _action; }
-            set { _action = value; }
+            set
+            {
+                if (Object.Equals(value, _action))
+                {
+                    return;
+                }
+                var old = _action;
+                _action = value;
+                OnProcessObjectFieldChanged(old, value, "Action");
+            }
         }
 
 

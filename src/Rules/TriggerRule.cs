@@ -78,7 +78,13 @@ namespace VALRELIO.Workflow.Process.Rules
         public Approval Approval
         {
             get { return _approval; }
-            set { _approval = value; }
+            set
+            {
+                if (object.Equals(value, _approval)) return;
+                Approval oldValue = _approval;
+                _approval = value;
+                this.OnProcessObjectFieldChanged(oldValue, value, "Approval");
+            }
         }
 
         #endregion

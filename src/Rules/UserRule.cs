@@ -85,7 +85,13 @@ namespace VALRELIO.Workflow.Process.Rules
         public UI UI
         {
             get { return _ui; }
-            set { _ui = value; }
+            set
+            {
+                if (object.Equals(value, _ui)) return;
+                UI oldValue = _ui;
+                _ui = value;
+                this.OnProcessObjectFieldChanged(oldValue, value, "UI");
+            }
         }
 
         [ProcessListValidator(false)]
