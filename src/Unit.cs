@@ -54,8 +54,7 @@ namespace VALRELIO.Workflow.Process
         /// <summary>
         /// Does nothing for a transition that is not registered. Removing a unit from the list
         /// takes out only one occurrence, which matters when there are parallel flows between the
-        /// same two units; the source keeps this unit in its output units while another flow
-        /// still joins them.
+        /// same two units: while another flow still joins them, each end keeps the other once.
         /// </summary>
         public void RemoveInputTransition(Transition transition)
         {
@@ -72,8 +71,12 @@ namespace VALRELIO.Workflow.Process
                 {
                     return;
                 }
-                _inputUnits.Remove(flow.Source);
-                if (flow.Source._outputUnits.Contains(this) && !_inputFlows.Exists(f => f.Source == flow.Source))
+                int remaining = _inputFlows.Count(f => f.Source == flow.Source);
+                if (_inputUnits.Count(u => u == flow.Source) > remaining)
+                {
+                    _inputUnits.Remove(flow.Source);
+                }
+                if (flow.Source._outputUnits.Count(u => u == this) > remaining)
                 {
                     flow.Source._outputUnits.Remove(this);
                 }
@@ -125,8 +128,12 @@ namespace VALRELIO.Workflow.Process
                 {
                     return;
                 }
-                _outputUnits.Remove(flow.Target);
-                if (flow.Target._inputUnits.Contains(this) && !_outputFlows.Exists(f => f.Target == flow.Target))
+                int remaining = _outputFlows.Count(f => f.Target == flow.Target);
+                if (_outputUnits.Count(u => u == flow.Target) > remaining)
+                {
+                    _outputUnits.Remove(flow.Target);
+                }
+                if (flow.Target._inputUnits.Count(u => u == this) > remaining)
                 {
                     flow.Target._inputUnits.Remove(this);
                 }

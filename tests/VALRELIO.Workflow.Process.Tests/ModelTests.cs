@@ -93,6 +93,10 @@ namespace VALRELIO.Workflow.Process.Tests
             SequenceFlow twin = Flow(process, "F7", j, e);
             twin.Target = null;
             Assert.NotEqual(-1, j.OutputUnits.IndexOf(e));
+            twin.Target = e;
+            twin.Source = null;
+            Assert.NotEqual(-1, j.OutputUnits.IndexOf(e));
+            Assert.Equal(1, e.InputUnits.Count(u => u == j));
             SequenceFlow back = Add<SequenceFlow>(process, "F8");
             back.Target = a;
             back.Source = b;
