@@ -1,371 +1,159 @@
 using System;
-using System.Collections.Generic;
-using VALRELIO.Workflow.Process.Common;
 using VALRELIO.Workflow.Process.Validators;
+using System.Xml.Serialization;
+using VALRELIO.Workflow.Process.Common;
 using VALRELIO.Workflow.Common.Validators;
 
 namespace VALRELIO.Workflow.Process.Rules
 {
-    //用户规则
-    public class BaseUserRule : Rule
+    /// <summary>
+    /// 用户任务规则
+    /// </summary>
+    public class UserRule : BaseUserRule2
     {
-        private int _executorCount;
-        private MultiLangExpression _topics = new MultiLangExpression();
-        private MultiLangExpression _content = new MultiLangExpression();
-        private Expression _priority = new Expression();
-        private ProcessList<Executor> _executors = new ProcessList<Executor>();
-        private ProcessList<Executor> _executorRanges = new ProcessList<Executor>();
-        private UI _ui = new UI();
-        private ProcessList<Operate> _operates = new ProcessList<Operate>();
-        private Expression _tips = new Expression();
-        private ProcessDictionary<string, TaskAttribute> _taskAttributes = new ProcessDictionary<string, TaskAttribute>();
+        /// <summary>
+        /// Null or empty means the normal executor mode; "lt" means reuse the last executors.
+        /// </summary>
+        private String _executor = null;
 
-        public BaseUserRule()
+        private ProcessList<Executor> _controllers = new ProcessList<Executor>(false);
+
+        private ProcessList<Executor> _urgers = new ProcessList<Executor>(false);
+
+        public UserRule()
         {
-            this.OnProcessObjectFieldChanged(null, _executors, "Executors");
-            this.OnProcessObjectFieldChanged(null, _executorRanges, "ExecutorRanges");
-            this.OnProcessObjectFieldChanged(null, _ui, "UI");
-            this.OnProcessObjectFieldChanged(null, _operates, "Operates");
-            this.OnProcessObjectFieldChanged(null, _taskAttributes, "TaskAttributes");
+            // Both lists are registered with the change notifier at construction so validators and
+            // listeners see them even before any item is added.
+            OnProcessObjectFieldChanged(null, _controllers, "Controllers");
+            OnProcessObjectFieldChanged(null, _urgers, "Urgers");
         }
 
-        [ProcessObjectValidator("")]
-        public MultiLangExpression Topics
+        #region UserRule Process Property
+
+        /// <summary>
+        /// 取控制人链表达式
+        /// </summary>
+        public string ControllerExpression
         {
-            get { return _topics; }
+            get
+            {
+                // Builds the expression from the current controller list each time it is read, so
+                // it never lags behind the list.
+                return Executor.GetListExpression(_controllers);
+            }
         }
 
-        [ProcessObjectValidator("")]
-        public MultiLangExpression Content
+        /// <summary>
+        /// 取催办人链表达式
+        /// </summary>
+        public string UrgerExpression
         {
-            get { return _content; }
+            get
+            {
+                return Executor.GetListExpression(_urgers);
+            }
         }
 
-        public Expression Priority
+        #endregion
+
+        #region Processlist Properties
+
+        /// <summary>
+        /// 获取控制链
+        /// </summary>
+        [ProcessListValidator(false)]
+        public ProcessList<Executor> Controllers
         {
-            get { return _priority; }
+            get { return _controllers; }
         }
 
-        public string ExecutorExpression
+        /// <summary>
+        /// 增加一个控制链
+        /// </summary>
+        /// <param name="value">控制链</param>
+        public void AddController(Executor value)
         {
-            get { return Executor.GetListExpression(_executors); }
+            _controllers.Add(value);
         }
 
-        public string ExecutorRangeExpression
+        /// <summary>
+        /// 获取催办链
+        /// </summary>
+        [ProcessListValidator(false)]
+        public ProcessList<Executor> Urgers
         {
-            get { return Executor.GetListExpression(_executorRanges); }
+            get { return _urgers; }
         }
 
-        public int ExecutorCount
+        /// <summary>
+        /// 增加一个催办链
+        /// </summary>
+        /// <param name="value">催办链</param>
+        public void AddUrger(Executor value)
         {
-            get { return _executorCount; }
-            set { _executorCount = value; }
+            _urgers.Add(value);
         }
 
+        /// <summary>
+        /// 是否使用最后一次执行候选者作为新一次的候选者
+        /// </summary>
+        public bool ExecutorByLastTime
+        {
+            get
+            {
+                // Null or empty means not reusing last-time executors, so this check comes before
+                // Equals to avoid a null dereference.
+                if (String.IsNullOrEmpty(_executor))
+                {
+                    return false;
+                }
+                return _executor.Equals("lt");
+            }
+            set
+            {
+                if (value)
+                {
+                    // Setting true overwrites any other executor mode held in ExecutorDef; setting
+                    // false clears it to null.
+                    _executor = "lt";
+                }
+                else
+                {
+                    _executor = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 执行候选者模式
+        /// </summary>
+        public String ExecutorDef
+        {
+            get
+            {
+                return _executor;
+            }
+            set
+            {
+                _executor = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Re-exposes the base list publicly under the same name, so callers and serializers reach
+        /// the inherited executors through this rule type.
+        /// </summary>
         public ProcessList<Executor> Executors
         {
-            get { return _executors; }
-        }
-
-        public void AddExecutor(Executor value)
-        {
-            _executors.Add(value);
+            get { return base.Executors; }
         }
 
         public ProcessList<Executor> ExecutorRanges
         {
-            get { return _executorRanges; }
+            get { return base.ExecutorRanges; }
         }
 
-        public void AddExecutorRange(Executor value)
-        {
-            _executorRanges.Add(value);
-        }
-
-        public UI UI
-        {
-            get { return _ui; }
-            set
-            {
-                if (object.Equals(value, _ui)) return;
-                UI oldValue = _ui;
-                _ui = value;
-                this.OnProcessObjectFieldChanged(oldValue, value, "UI");
-            }
-        }
-
-        [ProcessListValidator(false)]
-        public ProcessList<Operate> Operates
-        {
-            get { return _operates; }
-            set
-            {
-                // Replacing the list moves the "Operates" link to the new list.
-                if (object.Equals(value, _operates)) return;
-                ProcessList<Operate> oldValue = _operates;
-                _operates = value;
-                this.OnProcessObjectFieldChanged(oldValue, value, "Operates");
-            }
-        }
-
-        public Expression Tips
-        {
-            get { return _tips; }
-        }
-
-        public void AddTaskAttribute(TaskAttribute attribute)
-        {
-            _taskAttributes.Add(attribute.Key, attribute);
-        }
-
-        [ObjectDictionaryValidator]
-        public ProcessDictionary<string, TaskAttribute> TaskAttributes
-        {
-            get { return _taskAttributes; }
-        }
-    }
-
-    //通知规则
-    public class NoticeRule : BaseUserRule
-    {
-        private string _when;
-
-        public string When
-        {
-            get { return _when; }
-            set
-            {
-                if (value == _when) return;
-                _when = value;
-            }
-        }
-
-        public bool CreateTask()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Turns the ';'-separated When list into an OR of doingAction checks. For example,
-        /// "finish;back" gives "doingAction('advance') || doingAction('advanceQuery') ||
-        /// doingAction('back') || doingAction('backQuery')". Empty items are skipped. If When is
-        /// null or empty the result is "false", and if every item is empty it is "".
-        /// </summary>
-        protected override string DoGetCondition2()
-        {
-            if (string.IsNullOrEmpty(When)) return "false";
-            string[] actions = _when.Split(new char[] { ';' });
-            string result = "";
-            for (int i = 0; i < actions.Length; i++)
-            {
-                string action = actions[i];
-                if (string.IsNullOrEmpty(action)) continue;
-
-                // The stored value "finish" is read as "advance".
-                if (action.Equals("finish"))
-                {//兼容旧数据
-                    action = "advance";
-                }
-
-                string action2 = string.Format("{0}Query", action);
-                string currentOpertion = string.Format("doingAction('{0}') || doingAction('{1}')", action, action2);
-                if (result.Length == 0)
-                {
-                    result = currentOpertion;
-                }
-                else
-                {
-                    result = string.Format("{0} || {1}", result, currentOpertion);
-                }
-            }
-            return result;
-        }
-
-        [ProcessListValidator(false)]
-        [SameNullOrNotNullValidator("When", "ExecutorRanges", SameNullOrNotNullType.NullOrNotNull, SameNullOrNotNullThen.FormerPropertyNotNullThen, true)]
-        new public ProcessList<Executor> ExecutorRanges
-        {
-            get
-            {
-                return base.ExecutorRanges;
-            }
-        }
-    }
-
-    //回退规则
-    public class BackRule : Rule
-    {
-        private bool _cancelParallel = false;
-        private bool _fillParallel = false;
-        private bool _cacheControl = false;
-        private string _tips;
-        private Condition _backCondition = new Condition("true");
-        private MultiLangExpression _erroMessages = new MultiLangExpression();
-        private List<Unit> _toUnits = new List<Unit>();
-        private string _toRange = "root";
-        private string _thenAdvanceTo = "me";
-        private bool _force = true;
-
-        public BackRule()
-        {
-            this.OnProcessObjectFieldChanged(null, _backCondition, "BackCondition");
-            this.OnProcessObjectFieldChanged(null, _erroMessages, "ErrorMessages");
-        }
-
-        [ProcessObjectValidator("")]
-        public Condition BackCondition
-        {
-            get { return _backCondition; }
-        }
-
-        public void AddErrorMessage(Expression expr)
-        {
-            _erroMessages.AddObject(expr);
-        }
-
-        [ProcessObjectValidator("")]
-        public MultiLangExpression ErrorMessages
-        {
-            get { return _erroMessages; }
-        }
-
-        /// <summary>
-        /// 目标环节
-        /// </summary>
-        [ProcessNotNullInAllValidator(new string[] { "ToUnits", "ToRange" }, false, true)]
-        public List<Unit> ToUnits
-        {
-            get { return _toUnits; }
-        }
-
-        /// <summary>
-        /// 目标范围:root,all,prev
-        /// </summary>
-        public string ToRange
-        {
-            get { return _toRange; }
-            set { _toRange = value; }
-        }
-
-        /// <summary>
-        /// 回退后默认的环节推进方式
-        /// </summary>
-        [ProcessNotNullOrEmptyValidator]
-        public string ThenAdvanceMode
-        {
-            get { return _thenAdvanceTo; }
-            set { _thenAdvanceTo = value; }
-        }
-
-        /// <summary>
-        /// 是否不受允许推进条件限制,默认为true
-        /// </summary>
-        public bool Force
-        {
-            get { return _force; }
-            set { _force = value; }
-        }
-
-        public bool CancelParallel
-        {
-            get { return _cancelParallel; }
-            set { _cancelParallel = value; }
-        }
-
-        public bool FillParallel
-        {
-            get { return _fillParallel; }
-            set { _fillParallel = value; }
-        }
-
-        public bool CacheControl
-        {
-            get { return _cacheControl; }
-            set { _cacheControl = value; }
-        }
-
-        /// <summary>
-        /// ToRoot, ToAll and ToPrev are substring tests, so a combined value such as "root,prev"
-        /// turns on more than one flag. A null range throws here.
-        /// </summary>
-        public bool ToRoot
-        {
-            get { return _toRange.IndexOf("root") >= 0 ? true : false; }
-        }
-
-        public bool ToAll
-        {
-            get { return _toRange.IndexOf("all") >= 0 ? true : false; }
-        }
-
-        public bool ToPrev
-        {
-            get { return _toRange.IndexOf("prev") >= 0 ? true : false; }
-        }
-
-        /// <summary>
-        /// The same substring matching applies to the advance mode, which defaults to "me".
-        /// </summary>
-        public bool ThenAdvanceToDefault
-        {
-            get { return _thenAdvanceTo.IndexOf("default") >= 0 ? true : false; }
-        }
-
-        public bool ThenAdvanceToMe
-        {
-            get { return _thenAdvanceTo.IndexOf("me") >= 0 ? true : false; }
-        }
-
-        public bool ThenAdvanceToUser
-        {
-            get { return _thenAdvanceTo.IndexOf("executor") >= 0 ? true : false; }
-        }
-
-        public string Tips
-        {
-            get { return _tips; }
-            set { _tips = value; }
-        }
-    }
-
-    //判定规则
-    public class BaseUserRule2 : BaseUserRule
-    {
-        private string _executeMode = "paralle";
-        private string _preemptMode = "open";
-        /// <summary>
-        /// A percentage, from 100 by default.
-        /// </summary>
-        private int _finishRage = 100;//完成比例(N)达成时候结束当前任务
-        private Calendar _calendar = new Calendar();//时限
-
-        public BaseUserRule2()
-        {
-            this.OnProcessObjectFieldChanged(null, _calendar, "Calendar");
-        }
-
-        public string ExecuteMode
-        {
-            get { return _executeMode; }
-            set { _executeMode = value; }
-        }
-
-        public string PreemptMode
-        {
-            get { return _preemptMode; }
-            set { _preemptMode = value; }
-        }
-
-        public int FinishRage
-        {
-            get { return _finishRage; }
-            set { _finishRage = value; }
-        }
-
-        [ProcessObjectValidator("")]
-        public Calendar Calendar
-        {
-            get { return _calendar; }
-        }
+        #endregion
     }
 }
