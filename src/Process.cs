@@ -204,8 +204,8 @@ namespace VALRELIO.Workflow.Process
                     }
                     else if (node is SubProcess)
                     {
-                        SubProcess sup = node as SubProcess;
-                        List<Signal> subSignals = sup.AllSignal;
+                        SubProcess subProcess = node as SubProcess;
+                        List<Signal> subSignals = subProcess.AllSignal;
                         if (subSignals.Count > 0)
                         {
                             signals.AddRange(subSignals);

@@ -133,9 +133,9 @@ namespace VALRELIO.Workflow.Process.Activities
         {
             if (AdvanceRules.Count == 0)
             {
-                AdvanceRule advanece = new AdvanceRule();
-                advanece.Name = "defaultAdvanceRule";
-                AdvanceRules.Add(advanece);
+                AdvanceRule advanceRule = new AdvanceRule();
+                advanceRule.Name = "defaultAdvanceRule";
+                AdvanceRules.Add(advanceRule);
             }
             base.Init();
         }
@@ -254,9 +254,9 @@ namespace VALRELIO.Workflow.Process.Activities
         {
             if (AdvanceRules.Count == 0)
             {
-                AdvanceRule advanece = new AdvanceRule();
-                advanece.Name = "defaultAdvanceRule";
-                AdvanceRules.Add(advanece);
+                AdvanceRule advanceRule = new AdvanceRule();
+                advanceRule.Name = "defaultAdvanceRule";
+                AdvanceRules.Add(advanceRule);
             }
             // The nested range is initialised after this activity's own listeners are added.
             base.Init();

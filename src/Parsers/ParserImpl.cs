@@ -112,18 +112,18 @@ namespace VALRELIO.Workflow.Process.Parsers
         virtual protected void DoParseChildren(params string[] names)
         {
             List<IXMLNode> nodes = _content.GetChildren();
-            IList<string> _names = names;
+            IList<string> nameList = names;
             for (int i = 0; i < nodes.Count; i++)
             {
                 IXMLNode node = nodes[i];
-                if (_names.Count == 0)
+                if (nameList.Count == 0)
                 {
                     IParser parser = _factory.CreateParser(node.GetName());
                     DoParseChildNode(node, parser);
                 }
                 else
                 {
-                    if (_names.Contains(node.GetName()))
+                    if (nameList.Contains(node.GetName()))
                     {
                         IParser parser = _factory.CreateParser(node.GetName());
                         DoParseChildNode(node, parser);

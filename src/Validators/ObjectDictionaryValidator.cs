@@ -78,7 +78,7 @@ namespace VALRELIO.Workflow.Process.Validators
                 IDictionary dicObj = obj as IDictionary;
                 if (dicObj != null)
                 {
-                    foreach (object var in dicObj.Keys)
+                    foreach (object key in dicObj.Keys)
                     {
                         string doValidateDicObjGuid = Guid.NewGuid().ToString();
                         ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ObjectDictionaryValidator_0 Begin", "VALRELIO.Workflow.Process.Validators");
@@ -96,42 +96,42 @@ namespace VALRELIO.Workflow.Process.Validators
                             // index.
                             if (!string.IsNullOrEmpty(suburl.Key))
                             {
-                                if (var is string)
+                                if (key is string)
                                 {
-                                    suburl.Key += "[\"" + var + "\"]";
+                                    suburl.Key += "[\"" + key + "\"]";
                                 }
                                 else
                                 {
-                                    suburl.Key += "[" + var + "]";
+                                    suburl.Key += "[" + key + "]";
                                 }
                             }
                             if (!string.IsNullOrEmpty(suburl.Caption))
                             {
-                                if (var is string)
+                                if (key is string)
                                 {
-                                    suburl.Caption += "[\"" + var + "\"]";
+                                    suburl.Caption += "[\"" + key + "\"]";
                                 }
                                 else
                                 {
-                                    suburl.Caption += "[" + var + "]";
+                                    suburl.Caption += "[" + key + "]";
                                 }
                             }
 
                             if (_validator == null)
                             {
-                                Validator val = ValidationFactory.CreateValidator(var.GetType(), _ruleSet);
-                                val.Validate(var, suburl, validationResults);
+                                Validator val = ValidationFactory.CreateValidator(key.GetType(), _ruleSet);
+                                val.Validate(key, suburl, validationResults);
                             }
                             else
                             {
-                                _validator.Validate(var, suburl, validationResults);
+                                _validator.Validate(key, suburl, validationResults);
                             }
                         }
                         if (_dictionaryType == DictionaryValidatorType.Value
                             || _dictionaryType == DictionaryValidatorType.KeyAndValue)
                         {
                             // Values that are not IOwnerAware reach GetObjectPath as null.
-                            IOwnerAware owner = dicObj[var] as IOwnerAware;
+                            IOwnerAware owner = dicObj[key] as IOwnerAware;
                             suburl.Key = ProcessValidation.GetObjectPath(owner, "");
 
                             // Caption falls back to the path whenever captions are switched off.
@@ -143,12 +143,12 @@ namespace VALRELIO.Workflow.Process.Validators
 
                             if (_validator == null)
                             {
-                                Validator val = ValidationFactory.CreateValidator(dicObj[var].GetType(), _ruleSet);
-                                val.Validate(dicObj[var], suburl, validationResults);
+                                Validator val = ValidationFactory.CreateValidator(dicObj[key].GetType(), _ruleSet);
+                                val.Validate(dicObj[key], suburl, validationResults);
                             }
                             else
                             {
-                                _validator.Validate(dicObj[var], suburl, validationResults);
+                                _validator.Validate(dicObj[key], suburl, validationResults);
                             }
                         }
 

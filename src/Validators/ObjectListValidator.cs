@@ -70,12 +70,12 @@ namespace VALRELIO.Workflow.Process.Validators
                 {
                     // Null elements are skipped and a null sequence or a non-sequence yields no
                     // results.
-                    foreach (object var in enuObj)
+                    foreach (object item in enuObj)
                     {
-                        if (var != null)
+                        if (item != null)
                         {
                             ValidationURI suburl = new ValidationURI(null, "");
-                            IOwnerAware owner = var as IOwnerAware;
+                            IOwnerAware owner = item as IOwnerAware;
 
                             suburl.Key = ProcessValidation.GetObjectPath(owner, "");
 
@@ -85,7 +85,7 @@ namespace VALRELIO.Workflow.Process.Validators
                                 suburl.Caption = ProcessValidation.GetObjectPathName(owner, "");
                             }
 
-                            _validator.Validate(var, suburl, validationResults);
+                            _validator.Validate(item, suburl, validationResults);
                         }
                     }
                 }

@@ -45,7 +45,7 @@ namespace VALRELIO.Workflow.Process.Validators
 
                     bool objExist = false;
 
-                    foreach (object var in enuObj)
+                    foreach (object item in enuObj)
                     {
                         // An empty list never reports, because objExist stays false.
                         objExist = true;
@@ -57,7 +57,7 @@ namespace VALRELIO.Workflow.Process.Validators
                             {
                                 if (objPropertyObj == null)
                                 {
-                                    objPropertyObj = var;
+                                    objPropertyObj = item;
                                 }
 
                                 PropertyInfo pi = objPropertyObj.GetType().GetProperty(strKeyDepth[j]);

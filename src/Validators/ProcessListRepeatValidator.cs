@@ -54,7 +54,7 @@ namespace VALRELIO.Workflow.Process.Validators
                     // values, so a later duplicate can name the earlier positions.
                     List<object> listValue = new List<object>();
  
-                    foreach (object var in enuObj)
+                    foreach (object item in enuObj)
                     {
                         try
                         {
@@ -68,7 +68,7 @@ namespace VALRELIO.Workflow.Process.Validators
 
                             if (_propertyKeys.Length == 1)
                             {
-                                objPropertyObj = GetPropertyObj(var,_propertyKeys[0]);
+                                objPropertyObj = GetPropertyObj(item,_propertyKeys[0]);
                                 // Values are compared with object.Equals, so a property path that
                                 // is not found gives "" and counts as equal to every other missing
                                 // path.
@@ -89,22 +89,22 @@ namespace VALRELIO.Workflow.Process.Validators
                                 listPropertyObj = new List<object>();
                                 for (int i = 0; i < _propertyKeys.Length; ++i)
                                 {
-                                    listPropertyObj.Add(GetPropertyObj(var,_propertyKeys[i]));
+                                    listPropertyObj.Add(GetPropertyObj(item,_propertyKeys[i]));
                                 }
                                 for (int i = 0; i < listValue.Count; ++i)
                                 {
                                     // Every stored entry has one value per key, so its length
                                     // always equals the current element's value list.
-                                    List<object> vOneObj = listValue[i] as List<object>;
+                                    List<object> storedValues = listValue[i] as List<object>;
                                     int j = 0;
-                                    for (j = 0; j < vOneObj.Count; ++j)
+                                    for (j = 0; j < storedValues.Count; ++j)
                                     {
-                                        if (!object.Equals(vOneObj[j], listPropertyObj[j]))
+                                        if (!object.Equals(storedValues[j], listPropertyObj[j]))
                                         {
                                             break;
                                         }
                                     }
-                                    if (j == vOneObj.Count)
+                                    if (j == storedValues.Count)
                                     {
                                         exist = true;
                                         sameIndex += "," + (i + 1);
@@ -121,11 +121,11 @@ namespace VALRELIO.Workflow.Process.Validators
                                         // The resource key is the declaring type of the first path
                                         // segment plus the full key, and only keys that have a
                                         // name resource are joined with "+".
-                                        string cam = GetPropertyObjDir(var, _propertyKeys[i]) + "." + _propertyKeys[i];
-                                        string camStr = string.IsNullOrEmpty(cam) ? "" : ProcessValidationNameResources.GetNameResources(cam);
-                                        if (!string.IsNullOrEmpty(camStr))
+                                        string nameKey = GetPropertyObjDir(item, _propertyKeys[i]) + "." + _propertyKeys[i];
+                                        string keyName = string.IsNullOrEmpty(nameKey) ? "" : ProcessValidationNameResources.GetNameResources(nameKey);
+                                        if (!string.IsNullOrEmpty(keyName))
                                         {
-                                            caption += "+" + camStr;
+                                            caption += "+" + keyName;
 
                                         }
                                     }
@@ -183,10 +183,10 @@ namespace VALRELIO.Workflow.Process.Validators
         /// Follows a dotted path. It returns "" when a property is not found and null when a link
         /// on the way is null.
         /// </summary>
-        private object GetPropertyObj(object element, string _propertyKey)
+        private object GetPropertyObj(object element, string propertyKey)
         {
             object objPropertyObj = null;
-            string[] strKeyDepth = _propertyKey.Split('.');
+            string[] strKeyDepth = propertyKey.Split('.');
             for (int j = 0; j < strKeyDepth.Length; ++j)
             {
                 if (objPropertyObj == null)
@@ -207,11 +207,11 @@ namespace VALRELIO.Workflow.Process.Validators
             return objPropertyObj;
         }
 
-        private string GetPropertyObjDir(object element, string _propertyKey)
+        private string GetPropertyObjDir(object element, string propertyKey)
         {
             string dir = "";
             object objPropertyObj = null;
-            string[] strKeyDepth = _propertyKey.Split('.');
+            string[] strKeyDepth = propertyKey.Split('.');
             for (int j = 0; j < strKeyDepth.Length; ++j)
             {
                 if (objPropertyObj == null)

@@ -50,21 +50,21 @@ namespace VALRELIO.Workflow.Process.Validators
             {
                 if (obj.Count > 0)
                 {
-                    bool nIsNoStart = false;
-                    IEnumerator<Node> _myen = (IEnumerator<Node>)obj.Values.GetEnumerator();
-                    while (_myen.MoveNext())
+                    bool startSeen = false;
+                    IEnumerator<Node> nodes = obj.Values.GetEnumerator();
+                    while (nodes.MoveNext())
                     {
                         // Sub-processes are skipped because their own nodes form a separate level
                         // and are checked on their own.
-                        if (_myen.Current is SubProcess)
+                        if (nodes.Current is SubProcess)
                         {
                             continue;
                         }
-                        else if (_myen.Current is StartEvent)
+                        else if (nodes.Current is StartEvent)
                         {
                             // The first start event is accepted, and every later one logs a
                             // separate result, so three starts give two results.
-                            if (nIsNoStart)
+                            if (startSeen)
                             {
                                 LogValidationResult(validationResults,
                                     GetMessage(objectToValidate, validationUri, new string[0]),
@@ -72,7 +72,7 @@ namespace VALRELIO.Workflow.Process.Validators
                             }
                             else
                             {
-                                nIsNoStart = true;
+                                startSeen = true;
                             }
                         }
                     }

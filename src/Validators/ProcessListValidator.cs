@@ -50,20 +50,20 @@ namespace VALRELIO.Workflow.Process.Validators
                 {
                     // Validators are cached per element type for this call only, so a list of many
                     // nodes of a few types builds only a few validators.
-                    Dictionary<Type, Validator> diclValidator = new Dictionary<Type, Validator>();
-                    foreach (object var in enuObj)
+                    Dictionary<Type, Validator> validatorsByType = new Dictionary<Type, Validator>();
+                    foreach (object item in enuObj)
                     {
-                        if (var != null)
+                        if (item != null)
                         {
-                            Type typeObj = var.GetType();
+                            Type typeObj = item.GetType();
                             Validator validator;
-                            if (!diclValidator.TryGetValue(typeObj, out validator))
+                            if (!validatorsByType.TryGetValue(typeObj, out validator))
                             {
                                 validator = ValidationFactory.CreateValidator(typeObj, _ruleSet);
-                                diclValidator.Add(typeObj, validator);
+                                validatorsByType.Add(typeObj, validator);
                             }
                             // Elements share the parent path rather than getting an indexed one.
-                            validator.Validate(var, validationUri, validationResults);
+                            validator.Validate(item, validationUri, validationResults);
                         }
                     }
                 }

@@ -31,7 +31,6 @@ namespace VALRELIO.Workflow.Process.Validators
                 memberName = "";
             }
             string captionName = null;
-            string seperator = ProcessPath.ProcessPathSeparatorChar.ToString();
             // A named member that the value's type does not declare produces no key; an empty
             // name gives the key of the value itself.
             PropertyInfo property = value.GetType().GetProperty(memberName);
@@ -41,9 +40,9 @@ namespace VALRELIO.Workflow.Process.Validators
             }
             if (property != null)
             {
-                // This reads the property value but never uses it; the call can still raise an
-                // exception thrown by the property getter.
-                object propertyValue = property.GetValue(value, null);
+                // The value is read only so that an exception thrown by the property getter
+                // still surfaces here.
+                property.GetValue(value, null);
             }
             if (value is IOwnerAware)
             {
@@ -78,11 +77,11 @@ namespace VALRELIO.Workflow.Process.Validators
             {
                 // A non-owner-aware value is placed just under the root. At this point captionName
                 // is still null, so the member name is shown.
-                return new ValidationURI(Combine(seperator, memberName), Combine(seperator, captionName==null?memberName:captionName));
+                return new ValidationURI(Combine(ProcessPath.ProcessPathSeparator, memberName), Combine(ProcessPath.ProcessPathSeparator, captionName==null?memberName:captionName));
             }
             else
             {
-                return new ValidationURI(seperator, seperator);
+                return new ValidationURI(ProcessPath.ProcessPathSeparator, ProcessPath.ProcessPathSeparator);
             }
             #endregion
         }
