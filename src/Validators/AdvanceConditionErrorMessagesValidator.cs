@@ -15,8 +15,8 @@ namespace VALRELIO.Workflow.Process.Validators
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
-            string GUID = Guid.NewGuid().ToString();
-            ProcessValidation.ProcessValidationWriteLog(GUID + " AdvanceConditionErrorMessagesValidator Begin", "VALRELIO.Workflow.Process.Validators");
+            string doValidateGuid = Guid.NewGuid().ToString();
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " AdvanceConditionErrorMessagesValidator Begin", "VALRELIO.Workflow.Process.Validators");
 
             // Always reads the rule from currentTarget, whatever is in objectToValidate.
             object objToValidate = currentTarget;
@@ -40,7 +40,7 @@ namespace VALRELIO.Workflow.Process.Validators
                 }              
             }            
 
-            ProcessValidation.ProcessValidationWriteLog(GUID + " AdvanceConditionErrorMessagesValidator End", "VALRELIO.Workflow.Process.Validators");
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " AdvanceConditionErrorMessagesValidator End", "VALRELIO.Workflow.Process.Validators");
         }
 
         protected override string DefaultMessageTemplate

@@ -27,8 +27,8 @@ namespace VALRELIO.Workflow.Process.Validators
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
-            string GUID = Guid.NewGuid().ToString();
-            ProcessValidation.ProcessValidationWriteLog(GUID + " ProcessEndUnitNotNullValidator Beign", "VALRELIO.Workflow.Process.Validators");
+            string doValidateGuid = Guid.NewGuid().ToString();
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ProcessEndUnitNotNullValidator Beign", "VALRELIO.Workflow.Process.Validators");
 
             object objToValidate = objectToValidate;
             if (_needGetTarget)
@@ -43,7 +43,7 @@ namespace VALRELIO.Workflow.Process.Validators
                 LogValidationResult(validationResults, GetMessage(objectToValidate, validationUri), currentTarget, validationUri);
             }
 
-            ProcessValidation.ProcessValidationWriteLog(GUID + " ProcessEndUnitNotNullValidator End", "VALRELIO.Workflow.Process.Validators");
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ProcessEndUnitNotNullValidator End", "VALRELIO.Workflow.Process.Validators");
         }
 
         /// <summary>

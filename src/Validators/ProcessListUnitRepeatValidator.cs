@@ -37,8 +37,8 @@ namespace VALRELIO.Workflow.Process.Validators
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
             // A new GUID per call pairs the Begin and End log lines of one run.
-            string GUID = Guid.NewGuid().ToString();
-            ProcessValidation.ProcessValidationWriteLog(GUID + " ProcessListUnitRepeatValidator Begin", "VALRELIO.Workflow.Process.Validators");
+            string doValidateGuid = Guid.NewGuid().ToString();
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ProcessListUnitRepeatValidator Begin", "VALRELIO.Workflow.Process.Validators");
 
             object objToValidate = objectToValidate;
             if (_needGetTarget)
@@ -79,7 +79,7 @@ namespace VALRELIO.Workflow.Process.Validators
             {
                 LogValidationResult(validationResults, GetMessage(objectToValidate, validationUri), currentTarget, validationUri);
             }
-            ProcessValidation.ProcessValidationWriteLog(GUID + " ProcessListUnitRepeatValidator End", "VALRELIO.Workflow.Process.Validators");
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ProcessListUnitRepeatValidator End", "VALRELIO.Workflow.Process.Validators");
         }
 
         protected override string DefaultMessageTemplate

@@ -36,8 +36,8 @@ namespace VALRELIO.Workflow.Process.Validators
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
-            string GUID = Guid.NewGuid().ToString();
-            ProcessValidation.ProcessValidationWriteLog(GUID + " ProcessNotNullInAllValidator Begin", "VALRELIO.Workflow.Process.Validators");
+            string doValidateGuid = Guid.NewGuid().ToString();
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ProcessNotNullInAllValidator Begin", "VALRELIO.Workflow.Process.Validators");
 
             object objToValidate = objectToValidate;
             if (_needGetTarget)
@@ -117,7 +117,7 @@ namespace VALRELIO.Workflow.Process.Validators
                 }
             }
 
-            ProcessValidation.ProcessValidationWriteLog(GUID + " ProcessNotNullInAllValidator End", "VALRELIO.Workflow.Process.Validators");
+            ProcessValidation.ProcessValidationWriteLog(doValidateGuid + " ProcessNotNullInAllValidator End", "VALRELIO.Workflow.Process.Validators");
         }
 
         protected override string DefaultMessageTemplate
